@@ -753,10 +753,6 @@ public class MissionManager : MonoBehaviour
 				target = 2;
 				targetReached = PlayerPrefs.GetInt("RequiredKitSessions");
 			break;
-			case 22:
-				target = 4;
-				targetReached = PlayerPrefs.GetInt("TotalMistakes");
-			break;
 			case 25:
 				target = 50;
 				targetReached = PlayerPrefs.GetInt("TotalPasses");
@@ -774,7 +770,7 @@ public class MissionManager : MonoBehaviour
 				targetReached = PlayerPrefs.GetInt("RequiredKitSessions");
 			break;
 			case 32:
-				target = 20;
+				target = 40;
 				targetReached = PlayerPrefs.GetInt("TotalPasses");
 			break;
 			case 34:
@@ -998,7 +994,8 @@ public class MissionManager : MonoBehaviour
 
     /// <summary>
     /// Moves straight to the next mission without running the unlock or achievement step. Returns
-    /// the new mission number divided by 5, for example 11 gives 2.
+    /// the index of the last team that the new mission unlocks, as MainMenuScript.Start counts
+    /// them: 10 gives 1, 11 gives 2.
     /// </summary>
     public int skipMission()
     {
@@ -1007,7 +1004,7 @@ public class MissionManager : MonoBehaviour
         PlayerPrefs.SetInt("CurrentMission", iTemp);
         setMissionText();
 
-        return iTemp / 5;
+        return (iTemp - 1) / 5;
     }
 
 	void OnDestroy()

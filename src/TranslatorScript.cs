@@ -283,6 +283,7 @@ public class TranslatorScript : MonoBehaviour {
 	private void changeTextInButtons (){
 		SettingsText.text = Settings;
 		ScoreText.text = Score;
+		ScoreText2.text = Score;
 		BestScoreText.text = BestScore;
 		SoundsText.text = Sounds;
 		ResetTutorialText.text = ResetTutorial;
@@ -312,8 +313,11 @@ public class TranslatorScript : MonoBehaviour {
 		GermanyText.text = Germany;
 		LanguagesText.text = Languages;
 		CreditsText.text = Credits;
+		CreditsText2.text = Credits;
+		SpecialThanksText.text = SpecialThanks;
 		GameOverText.text = GameOver;
 		BackText.text = Back;
+		BackText2.text = Back;
 		CostText.text = Cost;
 		SkipText.text = Skip;
 		SkipConfirmText.text = SkipConfirm;

@@ -1,0 +1,2 @@
+// Stand-in for the MiniJSON library: SocialScript only names its namespace.
+namespace MiniJSON { }
