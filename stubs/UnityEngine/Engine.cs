@@ -36,7 +36,7 @@ namespace UnityEngine {
 			PlayerPrefs.load ();
 		}
 
-		public static IEnumerable<T> FindAll<T> () where T : class {
+		internal static IEnumerable<T> FindAll<T> () where T : class {
 			return objects.Where (o => !o.destroyed).SelectMany (o => o.components.OfType<T> ()).ToList ();
 		}
 

@@ -89,7 +89,7 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		private static readonly Dictionary<string, string> values = new Dictionary<string, string> ();
 
-		public static string path {
+		private static string path {
 			get {
 				return Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE") ?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "ball-passing-game", "PlayerPrefs.txt");
 			}
