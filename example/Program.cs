@@ -42,9 +42,11 @@ public static class Program {
 			else if (w [0] == "load") {
 				SceneManager.LoadScene (int.Parse (w [1]));
 				frame ();
-			} else if (w [0] == "show")
+			} else if (w [0] == "show") {
 				Engine.Show ();
-			else
+				if (MainMenuScript.Instance != null)
+					Console.WriteLine ("menu in view: " + MainMenuScript.Instance.currentMenu);
+			} else
 				click (w [0], w [1], w.Length > 2 ? w [2] : null);
 		} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
 			Console.WriteLine ("error: cannot read '" + line + "'");

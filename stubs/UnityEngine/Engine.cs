@@ -172,26 +172,35 @@ namespace UnityEngine {
 			return (a.transform.position - b.transform.position).magnitude < a.radius + b.radius;
 		}
 
-		/// <summary>Prints what the screen shows.</summary>
+		/// <summary>Prints what the screen shows, and on one line the active objects that show nothing else.</summary>
 		public static void Show () {
 			Console.WriteLine ("== screen at " + time.ToString ("0.00") + " s ==");
 			Console.WriteLine ("canvases: " + string.Join (", ", FindAll<Canvas> ().Where (c => c.enabled && c.gameObject.activeSelf)));
+			List<string> plain = new List<string> ();
 			foreach (GameObject o in objects.Where (o => o.activeSelf)) {
+				bool shown = o.GetComponent<Canvas> () != null;
+				void line (string text) {
+					Console.WriteLine (text);
+					shown = true;
+				}
 				foreach (Component c in o.components) {
 					if (c is UI.Text t && t.enabled && !string.IsNullOrEmpty (t.text))
-						Console.WriteLine ("text " + o.name + ": " + t.text.Replace ("\n", " / "));
+						line ("text " + o.name + ": " + t.text.Replace ("\n", " / "));
 					else if (c is UI.Button b)
-						Console.WriteLine ("button " + o.name + (b.interactable ? "" : " (disabled)"));
+						line ("button " + o.name + (b.interactable ? "" : " (disabled)"));
 					else if (c is UI.Image i && i.sprite != null)
-						Console.WriteLine ("image " + o.name + ": " + i.sprite + (i.color.Equals (Color.grey) ? " (grey)" : ""));
+						line ("image " + o.name + ": " + i.sprite + (i.color.Equals (Color.grey) ? " (grey)" : ""));
 					else if (c is Animator a && a.runtimeAnimatorController != null)
-						Console.WriteLine ("kit " + o.name + ": " + a.runtimeAnimatorController);
+						line ("kit " + o.name + ": " + a.runtimeAnimatorController);
 					else if (c is Rigidbody2D r)
-						Console.WriteLine (o.name + " at " + o.transform.position + " moving " + r.velocity);
+						line (o.name + " at " + o.transform.position + " moving " + r.velocity);
 					else if (c is CircleCollider2D && o.GetComponent<Rigidbody2D> () == null)
-						Console.WriteLine (o.name + " at " + o.transform.position);
+						line (o.name + " at " + o.transform.position);
 				}
+				if (!shown)
+					plain.Add (o.name);
 			}
+			Console.WriteLine ("objects: " + string.Join (", ", plain));
 		}
 	}
 }
