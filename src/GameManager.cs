@@ -61,6 +61,8 @@ public class GameManager : MonoBehaviour {
 
 	private float difficultyMultiplier;
 
+	private System.Action<AdFinishedEventArgs> adFinishedHandler;
+
 	/// <summary>
 	/// Indexed by the ball holder's slot (0 to 5): each list holds the three slots counted
 	/// clockwise or anticlockwise from it, with wraparound, e.g. slot 4 left gives 5, 0, 1.
@@ -94,10 +96,11 @@ public class GameManager : MonoBehaviour {
 		VungleAndroid.init ("YOUR_VUNGLE_APP_ID", Vungle.VersionInfo);
 		// The handler fires on every finished ad and always resumes the round; it is not checked
 		// whether the video was watched to the end.
-		VungleManager.OnAdFinishedEvent += (AdFinishedEventArgs timeWatched) => {
+		adFinishedHandler = (AdFinishedEventArgs timeWatched) => {
 			Debug.Log(" ********** Viewed ************* " );
 			StartCoroutine(continueCountdown());
 		};
+		VungleManager.OnAdFinishedEvent += adFinishedHandler;
 
 	}
 
@@ -360,15 +363,16 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (powerupsSpawned == 0) {
 			// The first powerup becomes possible from pass 25; the range 0..(11 - k) shrinks each
-			// pass, so the odds of hitting 1 rise, e.g. 1 in 11 at pass 25 and 1 in 2 at pass 34.
+			// pass, so the odds of hitting 0 rise, e.g. 1 in 11 at pass 25, 1 in 2 at pass 34 and
+			// certain at pass 35.
 			int temp3 = spawnPasses - 25;
-			if (temp3 >= 0 && Random.Range (0, 11 - temp3) == 1) {
+			if (temp3 >= 0 && Random.Range (0, 11 - temp3) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
 		} else if (powerupsSpawned == 1) {
 			int temp3 = spawnPasses - 35;
-			if (temp3 >= 0 && Random.Range (0, 16 - temp3) == 1) {
+			if (temp3 >= 0 && Random.Range (0, 16 - temp3) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
@@ -377,7 +381,7 @@ public class GameManager : MonoBehaviour {
 			// on.
 			int temp = 20 * (powerupsSpawned - 2);
 			int temp3 = spawnPasses - 50 - temp;
-			if (temp3 >= 0 && Random.Range (0, 21 - temp3) == 1) {
+			if (temp3 >= 0 && Random.Range (0, 21 - temp3) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
@@ -696,6 +700,7 @@ public class GameManager : MonoBehaviour {
 	void OnDestroy()
 	{
 		Instance = null;
+		VungleManager.OnAdFinishedEvent -= adFinishedHandler;
 	}
 		
 }

@@ -106,5 +106,12 @@ public class IAPManager : MonoBehaviour {
 	void OnDestroy()
 	{
 		Instance = null;
+		OpenIABEventManager.queryInventorySucceededEvent -= OnQueryInventorySucceededEvent;
+		OpenIABEventManager.queryInventoryFailedEvent -= OnQueryInventoryFailedEvent;
+		OpenIABEventManager.purchaseSucceededEvent -= OnPurchaseSucceededEvent;
+		OpenIABEventManager.purchaseFailedEvent -= OnPurchaseFailedEvent;
+		OpenIABEventManager.restoreSucceededEvent -= OnRestoreSucceededEvent;
+		OpenIABEventManager.restoreFailedEvent -= OnRestoreFailedEvent;
+		OpenIABEventManager.billingSupportedEvent -= OnInitComplete;
 	}
 }

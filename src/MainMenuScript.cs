@@ -87,10 +87,14 @@ public class MainMenuScript : MonoBehaviour {
 			PlayerPrefs.SetInt("FXOn",1);
 		}
 
+		// Kit 1 is the default, as MissionManager seeds it on first launch.
+		if(!PlayerPrefs.HasKey("CurrentKit")) {
+			PlayerPrefs.SetInt("CurrentKit",1);
+		}
+
 		// Get the stored current kit and highlight that jersey's image in the 'Team Select' panel.
 		prevSelected = PlayerPrefs.GetInt("CurrentKit");
-		// CurrentKit is 1-based while teamButtons is 0-based. If the key was never stored, GetInt
-		// returns 0 and this index is -1.
+		// CurrentKit is 1-based while teamButtons is 0-based.
 		teamButtons[prevSelected - 1].color = Color.white;
 
 		// display stored credits on the 'Current credits' text field.

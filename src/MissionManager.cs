@@ -51,6 +51,7 @@ public class MissionManager : MonoBehaviour
         if(Instance != null)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         Instance = this;
@@ -1009,6 +1010,7 @@ public class MissionManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-	    Instance = null;
+	    if(Instance == this)
+	        Instance = null;
     }
 }

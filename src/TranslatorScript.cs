@@ -168,8 +168,10 @@ public class TranslatorScript : MonoBehaviour {
 	private void Start () {
 		Analytics.MonoSingleton<Analytics.Flurry>.Instance.StartSession(null, "YOUR_FLURRY_API_KEY");
 
-		if (Instance!=null)
+		if (Instance!=null) {
 			GameObject.Destroy (gameObject);
+			return;
+		}
 		
 		Instance = this;
 
@@ -366,6 +368,7 @@ public class TranslatorScript : MonoBehaviour {
 
 	void OnDestroy (){
 		// This prevents other scripts from reaching a destroyed translator through Instance.
-		Instance = null;
+		if (Instance == this)
+			Instance = null;
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Analytics;
 using GooglePlayGames;
@@ -23,6 +25,16 @@ public class JobTests {
 			Assert.True (Social.localUser.authenticated);
 			Assert.Equal (new[] { "float-mainmenu" }, GreedyAdManager.Instance.units);
 			Assert.NotNull (OneSignal.handler);
+		}
+		// Progress stored without a kit opens on kit 1.
+		using (Play play = new Play ()) {
+			string file = Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE");
+			File.WriteAllLines (file, File.ReadAllLines (file).Where (line => !line.StartsWith ("CurrentKit=")));
+			Program.Start ();
+			play.Do ("SplahScript loadGame");
+			Assert.Equal ("Credits: 0", play.Text ("currencyText"));
+			Assert.Equal ("RomaniaJersey", play.Get<Image> ("TeamButton1").sprite.name);
+			Assert.Equal (1, PlayerPrefs.GetInt ("CurrentKit"));
 		}
 	}
 
@@ -184,6 +196,8 @@ public class JobTests {
 			Assert.True (play.Get<Canvas> ("gameCanvas").enabled);
 			play.Pass ();
 			Assert.Equal ("Score 2", play.Text ("scoreText"));
+			// The scene was loaded twice: only the live GameManager handles the video.
+			Assert.Single (play.Out.ToString ().Split ('\n'), line => line.Contains ("Viewed"));
 		}
 	}
 
@@ -279,8 +293,10 @@ public class JobTests {
 			play.Do ("IAPManager purchase totaltikitaka_noads");
 			Assert.Equal (1, PlayerPrefs.GetInt ("ShowAds"));
 			Assert.True (play.Get<Button> ("buyNoAdsButton").interactable);
+			play.Do ("load 1");
 			play.Do ("IAPManager restorePurchases");
 			Assert.Equal ("No purchase found!", MNAndroidMessage.last.message);
+			Assert.Single (play.Out.ToString ().Split ('\n'), line => line.Contains ("No purchase found!"));
 			Assert.Equal (1, PlayerPrefs.GetInt ("ShowAds"));
 			Assert.Contains ("float-mainmenu", GreedyAdManager.Instance.units);
 		}

@@ -240,6 +240,21 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void ASecondMissionManagerOrTranslatorIsDestroyedAndTheFirstStays () {
+		using (Play play = new Play ()) {
+			MissionManager missions = MissionManager.Instance;
+			TranslatorScript translator = TranslatorScript.Instance;
+			new GameObject ("MissionManager2").AddComponent<MissionManager> ();
+			new GameObject ("TranslatorScript2").AddComponent<TranslatorScript> ();
+			play.Wait (0.1f);
+			Assert.Null (Engine.Find ("MissionManager2"));
+			Assert.Null (Engine.Find ("TranslatorScript2"));
+			Assert.Same (missions, MissionManager.Instance);
+			Assert.Same (translator, TranslatorScript.Instance);
+		}
+	}
+
+	[Fact]
 	public void AMissionWithNoTextLooksUpNothing () {
 		using (Play play = new Play ()) {
 			Assert.Null (TranslatorScript.Instance.getMissionText (66));
