@@ -365,23 +365,22 @@ public class GameManager : MonoBehaviour {
 			// The first powerup becomes possible from pass 25; the range 0..(11 - k) shrinks each
 			// pass, so the odds of hitting 0 rise, e.g. 1 in 11 at pass 25, 1 in 2 at pass 34 and
 			// certain at pass 35.
-			int temp3 = spawnPasses - 25;
-			if (temp3 >= 0 && Random.Range (0, 11 - temp3) == 0) {
+			int passesPastThreshold = spawnPasses - 25;
+			if (passesPastThreshold >= 0 && Random.Range (0, 11 - passesPastThreshold) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
 		} else if (powerupsSpawned == 1) {
-			int temp3 = spawnPasses - 35;
-			if (temp3 >= 0 && Random.Range (0, 16 - temp3) == 0) {
+			int passesPastThreshold = spawnPasses - 35;
+			if (passesPastThreshold >= 0 && Random.Range (0, 16 - passesPastThreshold) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
 		} else {
 			// The third and later powerups need 20 more passes each: pass 50, then 70, 90 and so
 			// on.
-			int temp = 20 * (powerupsSpawned - 2);
-			int temp3 = spawnPasses - 50 - temp;
-			if (temp3 >= 0 && Random.Range (0, 21 - temp3) == 0) {
+			int passesPastThreshold = spawnPasses - 50 - 20 * (powerupsSpawned - 2);
+			if (passesPastThreshold >= 0 && Random.Range (0, 21 - passesPastThreshold) == 0) {
 				powerupsSpawned++;
 				StartCoroutine ("spawnPowerup", Random.Range (0, 2));
 			}
@@ -541,9 +540,9 @@ public class GameManager : MonoBehaviour {
 	private IEnumerator spawnPowerup(int currentSpawnedPowerup){
 		powerups [currentSpawnedPowerup].SetActive (true);
 		this.currentSpawnedPowerup = currentSpawnedPowerup;
-		int temp = score;
+		int scoreAtSpawn = score;
 		// The powerup disappears once five more points have been scored.
-		while (score < temp + 5) {
+		while (score < scoreAtSpawn + 5) {
 			yield return null;
 		}
 		powerups [currentSpawnedPowerup].SetActive (false);
@@ -626,8 +625,7 @@ public class GameManager : MonoBehaviour {
 		tutorialTexts [1].SetActive (false);
 		Time.timeScale = 1;
 		continueTutorial = false;
-		// continueTutorial is public and is set from outside, most likely when the ball reaches
-		// the receiver.
+		// BallScript sets continueTutorial when the ball reaches the receiver.
 		while (!continueTutorial) {
 			yield return null;
 		}
