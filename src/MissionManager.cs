@@ -645,17 +645,17 @@ public class MissionManager : MonoBehaviour
 
 		if(currentMissionComplete)
 		{
-			int iTemp = PlayerPrefs.GetInt("CurrentMission");
+			int mission = PlayerPrefs.GetInt("CurrentMission");
 			// Every fifth mission up to 65 unlocks a team and submits an achievement numbered
-			// iTemp/5+1. For example, mission 10 submits achievement 3.
-			if(iTemp % 5 == 0 && iTemp <= 65)
+			// mission/5+1. For example, mission 10 submits achievement 3.
+			if(mission % 5 == 0 && mission <= 65)
 			{
 				MainMenuScript.Instance.nextTeamUnlocked();
 				GameManager.Instance.enableConfetti();
-                PlayServicesScript.Instance.submitAchievement(iTemp/5+1);
+                PlayServicesScript.Instance.submitAchievement(mission/5+1);
 			}
 
-			PlayerPrefs.SetInt("CurrentMission", iTemp + 1);
+			PlayerPrefs.SetInt("CurrentMission", mission + 1);
 			Debug.Log("\t****\tMissionComplete\t***");
 		}
 
@@ -669,14 +669,14 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public void setMissionText()
     {
-        int iTemp = PlayerPrefs.GetInt("CurrentMission");
+        int mission = PlayerPrefs.GetInt("CurrentMission");
 
-		if(iTemp < 66)
+		if(mission < 66)
 		{
-			missionText.text = TranslatorScript.Instance.getMissionText(iTemp);
+			missionText.text = TranslatorScript.Instance.getMissionText(mission);
 			missionText2.text = missionText.text;
 
-			if(getTarget(iTemp))
+			if(getTarget(mission))
 			{
                     completedText.text = targetReached.ToString() + "/" + target.ToString();
                     completedText2.text = targetReached.ToString() + "/" + target.ToString();
@@ -1000,12 +1000,12 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public int skipMission()
     {
-        int iTemp = PlayerPrefs.GetInt("CurrentMission")+1;
+        int nextMission = PlayerPrefs.GetInt("CurrentMission")+1;
 
-        PlayerPrefs.SetInt("CurrentMission", iTemp);
+        PlayerPrefs.SetInt("CurrentMission", nextMission);
         setMissionText();
 
-        return (iTemp - 1) / 5;
+        return (nextMission - 1) / 5;
     }
 
 	void OnDestroy()
