@@ -270,12 +270,12 @@ public class TranslatorScript : MonoBehaviour {
 
 	/// <summary>
 	/// The key is Mission followed by the number, so mission 3 looks up Mission3. A missing key
-	/// returns null, because TryGetValue overwrites the empty start value.
+	/// returns null.
 	/// </summary>
 	public string getMissionText (int missionNumber){
-		string buffer = string.Empty;
-		languageslistarray[currentLanguage].TryGetValue("Mission"+missionNumber.ToString(), out buffer);
-		return buffer;
+		string missionText;
+		languageslistarray[currentLanguage].TryGetValue("Mission"+missionNumber.ToString(), out missionText);
+		return missionText;
 	}
 
 	/// <summary>
@@ -350,21 +350,19 @@ public class TranslatorScript : MonoBehaviour {
 			
 			XmlNodeList languageProperties = language.ChildNodes;
 			// A new dictionary for each language, so languages never share entries.
-			obj = new Dictionary<string, string>();
-			foreach(XmlNode s in languageProperties){
+			Dictionary<string, string> entries = new Dictionary<string, string>();
+			foreach(XmlNode entry in languageProperties){
 				// Two child elements with the same name in one language make Add throw, which
 				// stops loading.
-				obj.Add(s.Name, s.InnerText);
+				entries.Add(entry.Name, entry.InnerText);
 			}
-			languageslistarray.Add(obj);
+			languageslistarray.Add(entries);
 		}
 		
 		// Applies the language restored in Awake now that the list is filled.
 		changeLanguage (currentLanguage);
 		
 	}
-	
-	private Dictionary<string, string> obj;
 
 	void OnDestroy (){
 		// This prevents other scripts from reaching a destroyed translator through Instance.
