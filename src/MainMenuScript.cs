@@ -351,7 +351,7 @@ public class MainMenuScript : MonoBehaviour {
 
 		if(i ==  PlayerPrefs.GetInt("CurrentKit")) {
 			// currenty selected team is same as PLAY team.
-			playNewTeamButton.GetComponent<Button>().interactable = true;
+			playNewTeamButton.interactable = true;
 			playNewTeamButtonSprite.sprite = playSprite;
 		}
 		else {
@@ -363,7 +363,7 @@ public class MainMenuScript : MonoBehaviour {
 				if(Camera.main.orthographicSize > 6f) {
 					PlayerPrefs.SetInt("CurrentKit", i);
 				}
-				playNewTeamButton.GetComponent<Button>().interactable = true;
+				playNewTeamButton.interactable = true;
 				playNewTeamButtonSprite.sprite = playSprite;
 			}
 			else {
@@ -371,7 +371,7 @@ public class MainMenuScript : MonoBehaviour {
 				// CurrentMission 7 and i = 3 this shows 11 - 7 = 4 more.
 				targetMissionsText.text = TranslatorScript.Instance.Complete + " " + ((i-1) * 5 - PlayerPrefs.GetInt("CurrentMission") + 1) + " " + TranslatorScript.Instance.MoreToUnlock;
 				lockedPanel.SetActive(true);
-				playNewTeamButton.GetComponent<Button>().interactable = false;
+				playNewTeamButton.interactable = false;
 				playNewTeamButtonSprite.sprite = lockSprite;
 			}
 		}
@@ -461,7 +461,7 @@ public class MainMenuScript : MonoBehaviour {
 		// TakePosition is cleared so an old trigger left pending does not skip RunIn.
 		for(int k = 0; k < 6; k++) {
 			// Team numbers are 1-based, so team i uses teamAnimators[i-1].
-			playerAnimators[k].runtimeAnimatorController = teamAnimators[newTeam-1] as RuntimeAnimatorController;
+			playerAnimators[k].runtimeAnimatorController = teamAnimators[newTeam-1];
 			playerAnimators[k].ResetTrigger("TakePosition");
 			playerAnimators[k].SetInteger("FacePos", k);
 			playerAnimators[k].SetTrigger("RunIn");
