@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of shared/JOBS.md, run from the example program.</summary>
+/// <summary>One test for each job that the game offers, run from the example program.</summary>
 public class JobTests {
 
 	[Fact]
